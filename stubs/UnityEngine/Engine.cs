@@ -53,8 +53,7 @@ public static class Engine
                 c.due += c.every;
             else
                 calls.Remove(c);
-            if (c.behaviour != null)
-                c.behaviour.Send(c.method);
+            c.behaviour.Send(c.method);
         }
         foreach (var d in doomed.Where(d => d.due <= time).ToArray())
         {
@@ -72,7 +71,7 @@ public static class Engine
         scenes[Loaded]();
     }
 
-    static bool Runs(MonoBehaviour b) => b != null && b.enabled && b.gameObject.activeInHierarchy;
+    static bool Runs(MonoBehaviour b) => b.enabled && b.gameObject.activeInHierarchy;
 
     static void Collide()
     {
