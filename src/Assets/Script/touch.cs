@@ -16,8 +16,8 @@ public class touch : MonoBehaviour
     public Animator anim;
     public GameObject chkbullet;
     public AudioSource soundtank;
-    bool chkedfaire;
-    bool chkedfaire2;
+    bool chkfire;
+    bool chkfired;
 
     // Use this for initialization
     void Start()
@@ -42,10 +42,10 @@ public class touch : MonoBehaviour
         }
         if (tank !=null && Time.timeScale != 0)
         {
-            if (chkedfaire == true && chkedfaire2 == false)
+            if (chkfire == true && chkfired == false)
             {
                 Fire();
-                chkedfaire2 = true;
+                chkfired = true;
             }
 
             if (chkdown)
@@ -166,15 +166,15 @@ public class touch : MonoBehaviour
     }
     public void FireTrue()
     {
-        chkedfaire = true;
+        chkfire = true;
     }
     public void FireFalse()
     {
-        chkedfaire = false;
+        chkfire = false;
     }
     public void FireFalse2()
     {
-        chkedfaire2 = false;
+        chkfired = false;
     }
     public void puse()
     {
