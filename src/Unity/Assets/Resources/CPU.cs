@@ -26,7 +26,7 @@ public class CPU : MonoBehaviour {
 	public GameObject TANK;
 	public int Health;
 	public Text healthtext;
-	bool a=false;
+	bool chkgameover=false;
 	// Update is called once per frame
 	void Update () {
 		if (TANK == null && Health>0)
@@ -153,10 +153,10 @@ public class CPU : MonoBehaviour {
 			Invoke ("next",3);
 		}
 
-		if ((anim.enabled == true)&&(a==false)||TANK==null)
+		if ((anim.enabled == true)&&(chkgameover==false)||TANK==null)
 		{
 			Invoke ("gameover",1.5f);
-			a = true;
+			chkgameover = true;
 		}
 	}
 
