@@ -1,4 +1,4 @@
-// The game's jobs, through the scenes that the example program builds, run frame by frame on the stand-in.
+// The game played through the scenes that the example program builds, frame by frame on the stand-in.
 using System;
 using System.Linq;
 using UnityEngine;
